@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+
+public class MainObjectSide : MainObjectBase
+{
+	// Use this for initialization
+	void Start ()
+	{
+		gameObject.renderer.material = mMaterial;
+		if( mCreateEffectFlg )
+		{
+			mApperEffect = (ParticleSystem)Instantiate( mApperEffectPref, transform.position, mApperEffectPref.transform.rotation );
+			mApperEffect.startSize *= 1.5f;
+			mApperEffect.Play();
+			mApperEffect.transform.parent = transform;
+
+			StartCoroutine(_ApperMesh( mApperEffect.duration * 1.2f ));
+			if( mDeleteEffectPref != null )
+			{
+				mDeleteEffect = (ObjDeleteEffect)Instantiate( mDeleteEffectPref, transform.position, mDeleteEffectPref.transform.rotation );
+				mDeleteEffect.transform.parent = MainPuckManager.Instance.transform;
+				mDeleteEffect.SetEffectMag( 1.5f );
+			}
+		}
+		else
+		{
+			gameObject.renderer.enabled = true;
+		}
+	}
+
+	IEnumerator _ApperMesh(float _waitTime)
+	{
+		yield return new WaitForSeconds(_waitTime);
+		gameObject.renderer.enabled = true;
+	}
+}
