@@ -101,6 +101,16 @@ public class Scene_StageSelect : StateBaseClass
                                                                mStageButtonGreen.transform.position.z);
         }
 
+        //エリアボタンの生成
+        for (i = 0; i < Define.AREA_NUM; i++)
+        {
+            AreaButton areaButton = Instantiate(mAreaButtonPref, mAreaButtonAnchor.transform.position, Quaternion.identity) as AreaButton;
+            areaButton.transform.parent = mAreaButtonAnchor.transform;
+            areaButton.transform.position += Vector3.right * areaButton.GetButton().GetSize().x * AREA_BUTTON_SPACE * (i - 1);
+            areaButton.SetSendTarget(this.gameObject);
+            areaButton.SetButtonNo(i);
+        }
+
         mNowAreaNo = 0;
         SetState(new StateMethod( StateCheckNowArea ), true);
     }

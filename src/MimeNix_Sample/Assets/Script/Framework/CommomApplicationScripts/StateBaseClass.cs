@@ -6,6 +6,7 @@ using UnityEngine;
 // Init：最初にアクティブになった時に一度だけ
 // Resume：アクティブになるたびに
 // mIntervalTime：0より大きい間はステートを止めて待つ（待ちが終わってから初期化メソッドを一度呼ぶ）
+// mStateTime：待ち以外の経過時間（SetStateで0から）
 //--------------------------------------------------------------------
 public class StateBaseClass : MonoBehaviour
 {
@@ -94,9 +95,9 @@ public class StateBaseClass : MonoBehaviour
 			}
 		}
 
+		mStateTime += DELTA_TIME;
 		if( mState != null )
 		{
-			mStateTime += DELTA_TIME;
 			mState();
 		}
 	}
