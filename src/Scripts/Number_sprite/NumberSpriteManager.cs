@@ -205,7 +205,7 @@ public class NumberSpriteManager : MonoBehaviour {
 							//1番から消えていたらこのオブジェクトの座標を返します
 							return transform.position;
 						}else{
-							return mSprite[0].transform.position - (mSprite[0].transform.position - mSprite[i].transform.position )/2f;
+							return mSprite[0].transform.position - (mSprite[0].transform.position - mSprite[i - 1].transform.position )/2f;
 						}
 					}
 					if( i == ( mSprite.Length - 1 ) ){

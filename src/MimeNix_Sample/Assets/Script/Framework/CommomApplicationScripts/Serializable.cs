@@ -31,7 +31,7 @@ public class Serializable
 	// データ読み込み
 	//---
 	//----------------------------------------
-	public static void Loaddata<T>( string _saveKey, T _saveData)
+	public static void Loaddata<T>( string _saveKey, ref T _saveData)
 	{
 
 		mMemoryStream = new MemoryStream(System.Convert.FromBase64String( PlayerPrefs.GetString( _saveKey ) ));
