@@ -96,7 +96,9 @@ public class EndlessTests
 			Assert.True(target == null);
 			Assert.True(bumper == null);
 			Assert.Equal(4, GameSaveData.LoadEndlessNowData());
-			Assert.Contains("audio: play NEXT_TEXT", game.Output());
+			string output = game.Output();
+			Assert.Contains("audio: play OBJ_DELETE_01", output);
+			Assert.Contains("audio: play NEXT_TEXT", output);
 			Assert.True(main.mEndlessNextStage.mNextText[0].gameObject.activeSelf);
 			game.Run("wait 3");
 			Assert.Equal("5", Number(main.mEndlessStageNum));

@@ -45,6 +45,7 @@ public class GameTests
 			Assert.Equal(6 + 1 - 1, Pucks().GetStockPuckNum());
 			Assert.True(MyPuck().renderer.enabled);
 			Assert.True(Player.Find("Finger").activeSelf);
+			Assert.True(One<GameStart>().mStartText[0].transform.localScale.x > 0.9f);
 
 			game.Restart();
 			Assert.Equal(2, Main3DObjectManger.GetSelectAreaNo());
@@ -69,6 +70,11 @@ public class GameTests
 			Assert.True(Player.Find("PuckArrow").activeSelf);
 			Assert.True(Player.Find("GuideLine").activeSelf);
 			Assert.Equal(MyPuck().transform.position + new Vector3(0, 0.05f, 0), One<LineRenderer>("GuideLine").mPositions[0]);
+			Assert.Equal(MyPuck().transform.position + new Vector3(0.6f * 6, 0.05f, 0.8f * 6), One<LineRenderer>("GuideLine").mPositions[1]);
+			EngineDriver.SetInput(new Vector3(0, -100, 0), true);
+			game.Run("wait 0.1");
+			Assert.Equal(new Vector3(0, 0.05f, 6 - 0.3f), One<LineRenderer>("GuideLine").mPositions[1]);
+			Assert.Null(Player.Find("GuideLineRefraction"));
 
 			game.Run("drag MyPuck 120 -160");
 			Vector3 v = MyPuck().rigidbody.velocity;
@@ -123,11 +129,14 @@ public class GameTests
 	{
 		using (Session game = new Session())
 		{
+			for (int i = 1; i < 29; i++) GameSaveData.SaveMapData(0, i, 1);
 			Play(game, 0, 0);
 			game.Run("drag MyPuck 0 -150", "rest", "wait 3.5", "drag MyPuck 0 -150", "goal 1", "wait 2.5");
 			Assert.Equal(2, GameSaveData.LoadStageData(0, 0));
 			Assert.Equal(10, GameSaveData.GetPuckPoint());
-			Assert.Contains("dialog: As a reward of the first success, I got 10SP.", game.Output());
+			string output = game.Output();
+			Assert.Contains("GooglePlayGames: unlock achievement TOTAL_STAR_30", output);
+			Assert.Contains("dialog: As a reward of the first success, I got 10SP.", output);
 			game.Run("tap CloseDialog", "wait 0.1");
 			SceneManager.Instance.CloseDialog();
 			game.Run("wait 0.1", "tap ClickRetryButton", "wait 5");
