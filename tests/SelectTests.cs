@@ -188,6 +188,14 @@ public class SelectTests
 				game.Run("tap ClickShopButton", "key A", "key A");
 				Assert.Contains("AdManager: no video ad is ready", game.Output());
 				Assert.Equal(200, GameSaveData.GetPuckPoint());
+				tk2dButtonController shop = Session.Find<tk2dButtonController>("ClickShopButton");
+				Assert.Equal(Color.gray, shop.SpriteColor);
+				AdManager.Instance.SetVideoAdReady(true);
+				game.Run("wait 1.1");
+				Assert.Equal(Color.white, shop.SpriteColor);
+				game.Run("tap ClickShopButton");
+				Assert.Contains("AdManager: video ad plays", game.Output());
+				Assert.Equal(200, GameSaveData.GetPuckPoint());
 
 				game.Run("tap ClickReturnButton", "wait 1.5");
 				Assert.Equal("Scene_Title", game.Scene);

@@ -31,6 +31,7 @@ public sealed class Session : IDisposable
 	void Start()
 	{
 		ScrollManager.SetAllDisableFlg(false);
+		AdManager.Instance.SetVideoAdReady(false);
 		Scene_Main.gsOmitStartDirectionFlg = false;
 		mOut.GetStringBuilder().Clear();
 		Game.Start();

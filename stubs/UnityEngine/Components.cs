@@ -57,10 +57,7 @@ namespace UnityEngine
 		public void SetColors(Color start, Color end) { mStartColor = start; mEndColor = end; }
 	}
 
-	public class Skybox : Behaviour
-	{
-		public Material material;
-	}
+	public class Skybox : Behaviour { }
 
 	public class TextMesh : Component
 	{

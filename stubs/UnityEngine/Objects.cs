@@ -52,7 +52,6 @@ namespace UnityEngine
 
 		internal object ShallowCopy() { return MemberwiseClone(); }
 
-		public override string ToString() { return name; }
 	}
 
 	public class Component : Object
