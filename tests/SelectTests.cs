@@ -176,7 +176,7 @@ public class SelectTests
 				game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickPuckFrame 3", "tap ClickAbilityButton", "wait 0.5");
 				AbilityExplanationManager ability = One<Scene_PuckSelect>().mAbilityExplanation;
 				Assert.True(ability.IsShow());
-				Assert.Equal(Vector3.one, ability.transform.localScale);
+				Assert.Equal(Vector3.one, ability.mExplanationText.transform.lossyScale);
 				Assert.StartsWith("Reft spins", ability.mExplanationText.text);
 				game.Run("tap ClickAbilityButton", "wait 0.5");
 				Assert.False(ability.IsShow());

@@ -47,7 +47,7 @@ namespace UnityEngine
 			get
 			{
 				if (sData == null) UseFile(Environment.GetEnvironmentVariable("STRIKEGATE_PREFS") ??
-					Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "strikegate", "playerprefs.txt"));
+					Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "strikegate", "playerprefs.txt"));
 				return sData;
 			}
 		}
@@ -78,9 +78,9 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(sPath ?? "x")));
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, string> kv in Data) lines.Add(kv.Key + "\t" + Convert.ToBase64String(Encoding.UTF8.GetBytes(kv.Value)));
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(sPath)));
 			File.WriteAllLines(sPath, lines);
 		}
 	}
