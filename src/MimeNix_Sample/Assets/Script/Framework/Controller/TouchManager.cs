@@ -34,9 +34,9 @@ public class TouchManager : SingletonCustom<TouchManager>
 	{
 		if( Input.GetMouseButton( 0 ) || Input.GetMouseButtonUp( 0 ) )
 		{
-			mCalcVector3 = SingletonCustom<GlobalCameraManager>.Instance.GetMainCamera().camera.ScreenToWorldPoint( Input.mousePosition );
-			mCalcVector3.z = 0;
-			return mCalcVector3;
+			Vector3 pnt = SingletonCustom<GlobalCameraManager>.Instance.GetMainCamera().camera.ScreenToWorldPoint( Input.mousePosition );
+			pnt.z = 0;
+			return pnt;
 		}
 		return mMovePnt;
 	}
