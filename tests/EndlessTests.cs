@@ -5,8 +5,6 @@ using Xunit;
 // J17–J19: endless mode.
 public class EndlessTests
 {
-	static T One<T>() where T : Component { return (T)Object.FindObjectOfType(typeof(T)); }
-
 	static string Number(NumberSpriteManager number)
 	{
 		string text = "";
@@ -20,7 +18,7 @@ public class EndlessTests
 		game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5");
 		GameSaveData.SaveEndlessNowData(stage);
 		game.Run("tap ClickStartButton", "wait 3");
-		return One<Scene_Main>();
+		return Session.One<Scene_Main>();
 	}
 
 	[Fact]
@@ -53,7 +51,7 @@ public class EndlessTests
 		{
 			GameSaveData.ShowEndlessHelp();
 			Start(game, 2);
-			MainStageManager stage = One<MainStageManager>();
+			MainStageManager stage = Session.One<MainStageManager>();
 			int[,] counts = { { 0, 1 }, { 3, 1 }, { 4, 2 }, { 16, 3 }, { 31, 4 }, { 51, 5 }, { 60, 5 }, { 70, 5 }, { 80, 5 }, { 90, 5 } };
 			bool moved = false;
 			for (int i = 0; i < counts.GetLength(0); i++)
@@ -90,8 +88,8 @@ public class EndlessTests
 			GameSaveData.ShowEndlessHelp();
 			Scene_Main main = Start(game, 3);
 			game.Run("wait 3.5");
-			MainObjectTargetPuck target = One<MainObjectTargetPuck>();
-			MainObjectBumper bumper = One<MainObjectBumper>();
+			MainObjectTargetPuck target = Session.One<MainObjectTargetPuck>();
+			MainObjectBumper bumper = Session.One<MainObjectBumper>();
 			game.Run("drag MyPuck 0 -150", "goal 1", "wait 2");
 			Assert.True(target == null);
 			Assert.True(bumper == null);
@@ -102,16 +100,16 @@ public class EndlessTests
 			Assert.True(main.mEndlessNextStage.mNextText[0].gameObject.activeSelf);
 			game.Run("wait 3");
 			Assert.Equal("5", Number(main.mEndlessStageNum));
-			Assert.NotNull(One<MainObjectTargetPuck>());
+			Assert.NotNull(Session.One<MainObjectTargetPuck>());
 			Assert.Equal("btn_pause_01", main.mPauseBtn.TextureName);
 
 			game.Run("drag MyPuck 0 -150", "goal 1", "wait 6");
 			Assert.True(main == null);
-			main = One<Scene_Main>();
+			main = Session.One<Scene_Main>();
 			Assert.Equal(1, Scene_Main.GetEndlessAreaNum());
 			Assert.Equal("btn_pause_02", main.mPauseBtn.TextureName);
 			Assert.Equal("6", Number(main.mEndlessStageNum));
-			Assert.NotNull(One<MainObjectTargetPuck>());
+			Assert.NotNull(Session.One<MainObjectTargetPuck>());
 		}
 	}
 
@@ -147,7 +145,7 @@ public class EndlessTests
 			game.Run("wait 2");
 			for (int i = 0; i < 5; i++) game.Run("drag MyPuck 0 -150", "rest", "wait 3.5");
 			game.Run("wait 3");
-			Assert.False(One<ResultEndlessFailedManager>().mTextNewRecord.gameObject.activeSelf);
+			Assert.False(Session.One<ResultEndlessFailedManager>().mTextNewRecord.gameObject.activeSelf);
 			Assert.Equal(12, GameSaveData.LoadEndlessClearData());
 			game.Run("tap ClickTitleButton", "wait 1.5");
 			Assert.Equal("Scene_Title", game.Scene);
@@ -168,7 +166,7 @@ public class EndlessTests
 			Assert.Equal(1, main.mResultEndlessClearObject.mStageNum[1].GetTransform(0).GetComponent<tk2dSpriteController>().ColorA);
 			game.Run("tap ClickNextButton", "wait 1.5");
 			Assert.True(main == null);
-			main = One<Scene_Main>();
+			main = Session.One<Scene_Main>();
 			main.mResultEndlessClearObject.gameObject.SetActive(true);
 			game.Run("tap ClickTitleButton", "wait 1.5");
 			Assert.Equal("Scene_Title", game.Scene);

@@ -6,7 +6,7 @@ public class GameTests
 {
 	static T One<T>(string name = null) where T : Component
 	{
-		return name == null ? (T)Object.FindObjectOfType(typeof(T)) : Session.Find<T>(name);
+		return name == null ? Session.One<T>() : Session.Find<T>(name);
 	}
 
 	static MainObjectMyPuck MyPuck() { return One<MainObjectMyPuck>(); }

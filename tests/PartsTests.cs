@@ -7,8 +7,6 @@ using Xunit;
 // J22–J25: the parts that other code calls.
 public class PartsTests
 {
-	static T One<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
-
 	static void Set(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
@@ -125,7 +123,7 @@ public class PartsTests
 			SceneManager.Instance.CreateDialog("Two?", new[] { target, null }, new[] { "Yes", "No" }, new[] { "btn_yes", "btn_no" });
 			SceneManager.Instance.CreateDialog("Ignored", new[] { target }, new[] { "Yes" }, new[] { "btn_yes" });
 			game.Run("wait 0.1");
-			DialogManager dialog = One<DialogManager>();
+			DialogManager dialog = Session.One<DialogManager>();
 			Assert.Equal("Two?", dialog.mDialogText.text);
 			UnityEngine.Object[] buttons = UnityEngine.Object.FindObjectsOfType(typeof(DialogButton));
 			Assert.Equal(2, buttons.Length);
@@ -141,13 +139,13 @@ public class PartsTests
 			game.Run("wait 0.1");
 			DialogButton shrunk = (DialogButton)UnityEngine.Object.FindObjectsOfType(typeof(DialogButton))[0];
 			Assert.Equal(2f / 3, shrunk.GetSize().x / 100, 3);
-			GameObject canceller = (GameObject)typeof(DialogManager).GetField("mButtonCanceller", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(One<DialogManager>());
+			GameObject canceller = (GameObject)typeof(DialogManager).GetField("mButtonCanceller", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Session.One<DialogManager>());
 			Assert.True(canceller.activeSelf);
 			SceneManager.Instance.CloseButtonGuard();
 			Assert.False(canceller.activeSelf);
 			SceneManager.Instance.CreateDialog("Replaced", new[] { target }, new[] { "A" }, new[] { "a" }, true);
 			game.Run("wait 0.1");
-			Assert.Equal("Replaced", One<DialogManager>().mDialogText.text);
+			Assert.Equal("Replaced", Session.One<DialogManager>().mDialogText.text);
 		}
 	}
 
@@ -186,7 +184,7 @@ public class PartsTests
 		}
 	}
 
-	static float AreaX() { return One<Scene_StageSelect>().mScrollObject.transform.position.x; }
+	static float AreaX() { return Session.One<Scene_StageSelect>().mScrollObject.transform.position.x; }
 
 	[Fact]
 	public void J24_ScrollsFollowTheDragWithInertiaWithinTheirLimits_AndSnapToAnAnchor()
@@ -200,7 +198,7 @@ public class PartsTests
 			game.Run("wait 1.5");
 			Assert.Equal(320, AreaX(), 1);
 
-			Transform stages = One<Scene_StageSelect>().mStageButtonScroll[0].transform;
+			Transform stages = Session.One<Scene_StageSelect>().mStageButtonScroll[0].transform;
 			game.Run("drag StageButton1 0 200");
 			float released = stages.position.y;
 			game.Run("wait 0.05");
@@ -215,30 +213,22 @@ public class PartsTests
 	[Fact]
 	public void J24_TheTermsAreCreatedAsTheyScrollIntoViewFadeAtTheEdgeAndClose()
 	{
-		string lang = Environment.GetEnvironmentVariable("LANG");
-		try
+		using (Session game = new Session())
 		{
-			using (Session game = new Session())
-			{
-				Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
-				game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5");
-				GameObject terms = One<ShopManager>().mUserPolicyAnchor;
-				terms.SetActive(true);
-				game.Run("wait 0.1");
-				TextMesh[] lines = (TextMesh[])typeof(UserAgreementAnchorManager).GetField("mText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(terms.GetComponent<UserAgreementAnchorManager>());
-				Assert.Equal("第1条（利用規約について）", lines[0].text);
-				Assert.NotNull(lines[26]);
-				Assert.Null(lines[40]);
-				Assert.InRange(lines[27].color.a, 0, 0.99f);
-				game.Run("drag TermsScroll 0 600", "wait 2");
-				Assert.NotNull(lines[40]);
-				game.Run("tap ClickCloseButton");
-				Assert.False(terms.activeSelf);
-			}
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("LANG", lang);
+			game.Language("ja_JP.UTF-8");
+			game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5");
+			GameObject terms = Session.One<ShopManager>().mUserPolicyAnchor;
+			terms.SetActive(true);
+			game.Run("wait 0.1");
+			TextMesh[] lines = (TextMesh[])typeof(UserAgreementAnchorManager).GetField("mText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(terms.GetComponent<UserAgreementAnchorManager>());
+			Assert.Equal("第1条（利用規約について）", lines[0].text);
+			Assert.NotNull(lines[26]);
+			Assert.Null(lines[40]);
+			Assert.InRange(lines[27].color.a, 0, 0.99f);
+			game.Run("drag TermsScroll 0 600", "wait 2");
+			Assert.NotNull(lines[40]);
+			game.Run("tap ClickCloseButton");
+			Assert.False(terms.activeSelf);
 		}
 	}
 
@@ -247,7 +237,7 @@ public class PartsTests
 	{
 		using (Session game = new Session())
 		{
-			GlobalCameraManager camera = One<GlobalCameraManager>();
+			GlobalCameraManager camera = Session.One<GlobalCameraManager>();
 			Assert.Equal(640, camera.GetWindowWidth());
 			Assert.Equal(new Vector3(640, 1136, 0), camera.GetWindowSize());
 			Camera main = camera.GetMainCamera().camera;
@@ -288,7 +278,7 @@ public class PartsTests
 		using (Session game = new Session())
 		{
 			game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickStartButton", "wait 2");
-			FireworksEffect fireworks = (FireworksEffect)UnityEngine.Object.Instantiate(One<Main3DObjectManger>().mFireworksEffectPref, Vector3.zero, Quaternion.identity);
+			FireworksEffect fireworks = (FireworksEffect)UnityEngine.Object.Instantiate(Session.One<Main3DObjectManger>().mFireworksEffectPref, Vector3.zero, Quaternion.identity);
 			game.Run("wait 0.05");
 			FireworksExploEffect ball = fireworks.transform.GetChild(0).GetComponent<FireworksExploEffect>();
 			float y = ball.transform.position.y;

@@ -5,8 +5,6 @@ using Xunit;
 // J7–J11: stage select and puck select.
 public class SelectTests
 {
-	static T One<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
-
 	static int ActiveStars(StageButton button)
 	{
 		int n = 0;
@@ -14,7 +12,7 @@ public class SelectTests
 		return n;
 	}
 
-	static float AreaX() { return One<Scene_StageSelect>().mScrollObject.transform.position.x; }
+	static float AreaX() { return Session.One<Scene_StageSelect>().mScrollObject.transform.position.x; }
 
 	[Fact]
 	public void J7_StageButtonsShowStarsAndLocks_AreasScrollByButtonsArrowsLocksAndDrags()
@@ -31,7 +29,7 @@ public class SelectTests
 			Assert.False(((StageButton)buttons[7]).mLockSprite.activeSelf);
 			Assert.True(((StageButton)buttons[8]).mLockSprite.activeSelf);
 			Assert.True(((StageButton)buttons[30]).mLockSprite.activeSelf);
-			Scene_StageSelect select = One<Scene_StageSelect>();
+			Scene_StageSelect select = Session.One<Scene_StageSelect>();
 			Assert.Equal(4, select.mAreaStarNumText[0].GetNumber(0));
 			Assert.True(select.mAreaLock[0].activeSelf);
 
@@ -58,11 +56,11 @@ public class SelectTests
 			for (int i = 0; i < 19; i++) GameSaveData.SaveMapData(0, i, 3);
 			GameSaveData.SaveMapData(0, 19, 2);
 			game.Run("wait 1", "tap ClickStartButton", "wait 1.5");
-			Assert.True(One<Scene_StageSelect>().mAreaLock[0].activeSelf);
+			Assert.True(Session.One<Scene_StageSelect>().mAreaLock[0].activeSelf);
 			game.Run("tap ClickReturnTitle", "wait 1.5");
 			GameSaveData.SaveMapData(0, 19, 3);
 			game.Run("tap ClickStartButton", "wait 1.5");
-			Scene_StageSelect select = One<Scene_StageSelect>();
+			Scene_StageSelect select = Session.One<Scene_StageSelect>();
 			Assert.False(select.mAreaLock[0].activeSelf);
 			Assert.True(select.mAreaLock[1].activeSelf);
 			UnityEngine.Object[] buttons = UnityEngine.Object.FindObjectsOfType(typeof(StageButton));
@@ -77,7 +75,7 @@ public class SelectTests
 		using (Session game = new Session())
 		{
 			game.Run("wait 1", "tap ClickStartButton", "wait 1.5", "drag StageButton1 70 0", "wait 1");
-			Scene_StageSelect select = One<Scene_StageSelect>();
+			Scene_StageSelect select = Session.One<Scene_StageSelect>();
 			Assert.False(select.mStagePreview.activeSelf);
 			game.Run("wait 1", "tap ClickStageSelectButton 2");
 			Assert.True(select.mStagePreview.activeSelf);
@@ -111,7 +109,7 @@ public class SelectTests
 		{
 			GameSaveData.OpenPuck(10);
 			game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickPuckFrame 11", "wait 1");
-			Scene_PuckSelect select = One<Scene_PuckSelect>();
+			Scene_PuckSelect select = Session.One<Scene_PuckSelect>();
 			Assert.Equal(10, PuckStatusManager.GetUsePuckNo());
 			Assert.Equal(0.58f, select.mPuckButton[10].GetComponent<tk2dButtonController>().ColorG, 2);
 			Assert.Equal(Color.white, select.mPuckButton[0].GetComponent<tk2dButtonController>().SpriteColor);
@@ -142,7 +140,7 @@ public class SelectTests
 		using (Session game = new Session())
 		{
 			game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickPuckFrame 3");
-			Scene_PuckSelect select = One<Scene_PuckSelect>();
+			Scene_PuckSelect select = Session.One<Scene_PuckSelect>();
 			Assert.Equal(2, select.mSelectPuckManager.GetSelectPuckNo());
 			Assert.Equal(0, PuckStatusManager.GetUsePuckNo());
 			Assert.DoesNotContain("dialog:", game.Output());
@@ -167,47 +165,39 @@ public class SelectTests
 	[Fact]
 	public void J11_AbilityTextShowsAndHides_StartShopReturnAndTheSpKey()
 	{
-		string lang = Environment.GetEnvironmentVariable("LANG");
-		try
+		using (Session game = new Session())
 		{
-			using (Session game = new Session())
-			{
-				Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
-				game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickPuckFrame 3", "tap ClickAbilityButton", "wait 0.5");
-				AbilityExplanationManager ability = One<Scene_PuckSelect>().mAbilityExplanation;
-				Assert.True(ability.IsShow());
-				Assert.Equal(Vector3.one, ability.mExplanationText.transform.lossyScale);
-				Assert.StartsWith("Reft spins", ability.mExplanationText.text);
-				game.Run("tap ClickAbilityButton", "wait 0.5");
-				Assert.False(ability.IsShow());
-				Assert.Equal(0, ability.transform.localScale.x);
-				Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
-				game.Run("tap ClickPuckFrame 9", "tap ClickAbilityButton", "wait 0.5");
-				Assert.StartsWith("壊れるオブジェクト", ability.mExplanationText.text);
+			game.Language("en_US.UTF-8");
+			game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickPuckFrame 3", "tap ClickAbilityButton", "wait 0.5");
+			AbilityExplanationManager ability = Session.One<Scene_PuckSelect>().mAbilityExplanation;
+			Assert.True(ability.IsShow());
+			Assert.Equal(Vector3.one, ability.mExplanationText.transform.lossyScale);
+			Assert.StartsWith("Reft spins", ability.mExplanationText.text);
+			game.Run("tap ClickAbilityButton", "wait 0.5");
+			Assert.False(ability.IsShow());
+			Assert.Equal(0, ability.transform.localScale.x);
+			game.Language("ja_JP.UTF-8");
+			game.Run("tap ClickPuckFrame 9", "tap ClickAbilityButton", "wait 0.5");
+			Assert.StartsWith("壊れるオブジェクト", ability.mExplanationText.text);
 
-				game.Run("tap ClickShopButton", "key A", "key A");
-				Assert.Contains("AdManager: no video ad is ready", game.Output());
-				Assert.Equal(200, GameSaveData.GetPuckPoint());
-				tk2dButtonController shop = Session.Find<tk2dButtonController>("ClickShopButton");
-				Assert.Equal(Color.gray, shop.SpriteColor);
-				AdManager.Instance.SetVideoAdReady(true);
-				game.Run("wait 1.1");
-				Assert.Equal(Color.white, shop.SpriteColor);
-				game.Run("tap ClickShopButton");
-				Assert.Contains("AdManager: video ad plays", game.Output());
-				Assert.Equal(200, GameSaveData.GetPuckPoint());
+			game.Run("tap ClickShopButton", "key A", "key A");
+			Assert.Contains("AdManager: no video ad is ready", game.Output());
+			Assert.Equal(200, GameSaveData.GetPuckPoint());
+			tk2dButtonController shop = Session.Find<tk2dButtonController>("ClickShopButton");
+			Assert.Equal(Color.gray, shop.SpriteColor);
+			AdManager.Instance.SetVideoAdReady(true);
+			game.Run("wait 1.1");
+			Assert.Equal(Color.white, shop.SpriteColor);
+			game.Run("tap ClickShopButton");
+			Assert.Contains("AdManager: video ad plays", game.Output());
+			Assert.Equal(200, GameSaveData.GetPuckPoint());
 
-				game.Run("tap ClickReturnButton", "wait 1.5");
-				Assert.Equal("Scene_Title", game.Scene);
-				game.Run("tap ClickStartButton", "wait 1.5", "tap ClickPuckSelectButton", "wait 1.5", "tap ClickReturnButton", "wait 1.5");
-				Assert.Equal("Scene_StageSelect", game.Scene);
-				game.Run("tap ClickPuckSelectButton", "wait 1.5", "tap ClickStartButton", "wait 1.5");
-				Assert.Equal("Scene_Main", game.Scene);
-			}
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("LANG", lang);
+			game.Run("tap ClickReturnButton", "wait 1.5");
+			Assert.Equal("Scene_Title", game.Scene);
+			game.Run("tap ClickStartButton", "wait 1.5", "tap ClickPuckSelectButton", "wait 1.5", "tap ClickReturnButton", "wait 1.5");
+			Assert.Equal("Scene_StageSelect", game.Scene);
+			game.Run("tap ClickPuckSelectButton", "wait 1.5", "tap ClickStartButton", "wait 1.5");
+			Assert.Equal("Scene_Main", game.Scene);
 		}
 	}
 }

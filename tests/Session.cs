@@ -12,6 +12,8 @@ public sealed class Session : IDisposable
 	readonly StringWriter mOut = new StringWriter();
 	readonly TextWriter mConsole = Console.Out;
 	Player mPlayer;
+	string mLanguage;
+	bool mLanguageSet;
 
 	public Session()
 	{
@@ -55,10 +57,21 @@ public sealed class Session : IDisposable
 
 	public static T Find<T>(string name) where T : Component { return Player.Find(name).GetComponent<T>(); }
 
+	public static T One<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
+	// The system language (LANG) until the session ends.
+	public void Language(string lang)
+	{
+		if (!mLanguageSet) mLanguage = Environment.GetEnvironmentVariable("LANG");
+		mLanguageSet = true;
+		Environment.SetEnvironmentVariable("LANG", lang);
+	}
+
 	public void Dispose()
 	{
 		EngineDriver.DestroyAll();
 		Console.SetOut(mConsole);
+		if (mLanguageSet) Environment.SetEnvironmentVariable("LANG", mLanguage);
 		File.Delete(PrefsPath);
 	}
 }

@@ -14,7 +14,7 @@ public class TitleTests
 			game.Run("wait 1");
 			Assert.False(SceneManager.Instance.GetFadeFlg());
 			Assert.Equal("Scene_Title", game.Scene);
-			Scene_Title title = UnityEngine.Object.FindObjectOfType(typeof(Scene_Title)) as Scene_Title;
+			Scene_Title title = Session.One<Scene_Title>();
 			Assert.Equal(120 + 640, title.mTitleStrike[0].transform.position.x, 1);
 			game.Run("wait 8");
 			string output = game.Output();
@@ -52,7 +52,7 @@ public class TitleTests
 		using (Session game = new Session())
 		{
 			game.Run("wait 1", "tap ClickSoundButton");
-			Scene_Title title = UnityEngine.Object.FindObjectOfType(typeof(Scene_Title)) as Scene_Title;
+			Scene_Title title = Session.One<Scene_Title>();
 			Assert.Equal("btn_sound_off", title.mSoundButton.TextureName);
 			Assert.False(AudioManager.Instance.GetSeFlg());
 			Assert.Contains("audio: stop TITLE", game.Output());
@@ -61,7 +61,7 @@ public class TitleTests
 
 			game.Restart();
 			game.Run("wait 1");
-			title = UnityEngine.Object.FindObjectOfType(typeof(Scene_Title)) as Scene_Title;
+			title = Session.One<Scene_Title>();
 			Assert.Equal("btn_sound_off", title.mSoundButton.TextureName);
 			Assert.DoesNotContain("audio: play TITLE", game.Output());
 			game.Run("tap ClickSoundButton");
@@ -83,30 +83,22 @@ public class TitleTests
 	[Fact]
 	public void J4_HelpShowsItsPagesInTheSystemLanguage_NextPageAndClose()
 	{
-		string lang = Environment.GetEnvironmentVariable("LANG");
-		try
+		using (Session game = new Session())
 		{
-			using (Session game = new Session())
-			{
-				Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
-				game.Run("wait 1", "tap ClickHelpButton");
-				Assert.Equal("How to play 1/3", HelpPage());
-				game.Run("tap ClickHelp");
-				Assert.Equal("How to play 2/3", HelpPage());
-				game.Run("tap ClickCloseHelp");
-				Assert.Null(HelpPage());
-				Assert.Null(Player.Find("ClickHelp"));
+			game.Language("en_US.UTF-8");
+			game.Run("wait 1", "tap ClickHelpButton");
+			Assert.Equal("How to play 1/3", HelpPage());
+			game.Run("tap ClickHelp");
+			Assert.Equal("How to play 2/3", HelpPage());
+			game.Run("tap ClickCloseHelp");
+			Assert.Null(HelpPage());
+			Assert.Null(Player.Find("ClickHelp"));
 
-				Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
-				game.Run("tap ClickHelpButton", "tap ClickHelp", "tap ClickHelp");
-				Assert.Equal("遊び方 3/3", HelpPage());
-				game.Run("tap ClickHelp");
-				Assert.Null(HelpPage());
-			}
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("LANG", lang);
+			game.Language("ja_JP.UTF-8");
+			game.Run("tap ClickHelpButton", "tap ClickHelp", "tap ClickHelp");
+			Assert.Equal("遊び方 3/3", HelpPage());
+			game.Run("tap ClickHelp");
+			Assert.Null(HelpPage());
 		}
 	}
 
@@ -146,7 +138,7 @@ public class TitleTests
 			game.Run("wait 1", "key Escape");
 			Assert.Contains("dialog: Do you finish a game?", game.Output());
 			game.Run("tap CloseDialog", "wait 0.1");
-			Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(DialogManager)));
+			Assert.Null(Session.One<DialogManager>());
 			Assert.False(EngineDriver.QuitRequested);
 			game.Run("key Escape", "tap GameEnd");
 			Assert.True(EngineDriver.QuitRequested);
