@@ -43,7 +43,8 @@ public class Player
 		EngineDriver.Step(FRAME);
 		string scene = SceneShown();
 		if (scene != mScene) mOut.WriteLine("scene: " + (mScene = scene));
-		DialogManager dialog = Active<DialogManager>();
+		SceneManager manager = SingletonCustom<SceneManager>.Instance;
+		DialogManager dialog = manager != null && manager.mDialogCreateFlg ? Active<DialogManager>() : null;
 		if (dialog != null && dialog != mDialog) mOut.WriteLine("dialog: " + Flat(dialog.mDialogText.text));
 		mDialog = dialog;
 	}
