@@ -28,6 +28,7 @@ public class Player
 			case "drag": Drag(w[1], float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture)); break;
 			case "key": EngineDriver.SetInput(Input.mousePosition, false, (KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Frame(); break;
 			case "goal": Goal(w[1]); break;
+			case "fall": Fall(w[1]); break;
 			case "hit": Touch(w[1], false); break;
 			case "enter": Touch(w[1], true); break;
 			case "rest": foreach (Rigidbody body in All<Rigidbody>()) body.velocity = body.angularVelocity = Vector3.zero; Frame(); break;
@@ -126,15 +127,31 @@ public class Player
 
 	static MainObjectMyPuck MyPuck() { return Active<MainObjectMyPuck>(); }
 
+	// Target puck N (from 1) of the stage played, else null.
+	static MainObjectTargetPuck Target(string which)
+	{
+		MainPuckManager pucks = SingletonCustom<MainPuckManager>.Instance;
+		MainObjectTargetPuck[] targets = pucks != null ? pucks.GetTargetPuck() : null;
+		int no;
+		return targets != null && int.TryParse(which, out no) && no >= 1 && no <= targets.Length ? targets[no - 1] : null;
+	}
+
 	// A target puck (from 1) or the player's puck enters the goal's slowdown trigger.
 	void Goal(string which)
 	{
 		MainSlowdownCheck goal = Active<MainSlowdownCheck>();
-		MainObjectTargetPuck[] targets = goal != null ? SingletonCustom<MainPuckManager>.Instance.GetTargetPuck() : null;
-		int no;
-		Component puck = which == "me" ? MyPuck() : targets != null && int.TryParse(which, out no) && no >= 1 && no <= targets.Length ? targets[no - 1] : null;
+		Component puck = goal == null ? null : which == "me" ? MyPuck() : Target(which);
 		if (puck == null) { mOut.WriteLine("no goal or puck " + which); return; }
 		Trigger(puck.collider, goal.collider, "OnTriggerEnter");
+		Frame();
+	}
+
+	// A target puck (from 1) drops off the field: it falls well below its start height.
+	void Fall(string which)
+	{
+		MainObjectTargetPuck puck = Target(which);
+		if (puck == null) { mOut.WriteLine("no puck " + which); return; }
+		puck.transform.position += new Vector3(0, -3, 0);
 		Frame();
 	}
 

@@ -124,6 +124,7 @@ public class EndlessTests
 			game.Run("wait 3.5", "tap ClickMenuButton");
 			Assert.Equal("9", Number(main.mEndlessMenuObject.mEndlessStageMax));
 			Assert.Equal("13", Number(main.mEndlessMenuObject.mEndlessStageNum));
+			Assert.Null(Player.Find("ClickSteseleButton"));
 			game.Run("tap ClickHelpButton");
 			Assert.NotNull(Player.Find("EndlessHelp_English"));
 			game.Run("tap ClickCloseEndlessHelpc", "tap ClickResumeButton");

@@ -117,9 +117,7 @@ public class GameTests
 			Assert.Contains("audio: play GAME_OVER", game.Output());
 
 			Play(game, 0, 0);
-			game.Run("drag MyPuck 0 -150");
-			One<MainObjectTargetPuck>().transform.position += new Vector3(0, -3, 0);
-			game.Run("wait 1");
+			game.Run("drag MyPuck 0 -150", "fall 1", "wait 1");
 			Assert.True(Player.Find("ResultFailed").activeSelf);
 		}
 	}

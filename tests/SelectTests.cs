@@ -80,7 +80,7 @@ public class SelectTests
 			game.Run("wait 1", "tap ClickStageSelectButton 2");
 			Assert.True(select.mStagePreview.activeSelf);
 			Assert.Equal(1, Main3DObjectManger.GetSelectMapNo());
-			game.Run("drag AreaScroll -300 0", "wait 1");
+			game.Run("drag AreaScroll -300 0", "tap ClickAreaButton 3", "wait 1");
 			Assert.Equal(320, AreaX(), 1);
 			game.Run("tap ClickPreviewNo");
 			Assert.False(select.mStagePreview.activeSelf);

@@ -135,7 +135,7 @@ public class TitleTests
 	{
 		using (Session game = new Session())
 		{
-			game.Run("wait 1", "key Escape");
+			game.Run("wait 1", "tap ClickHelpButton", "key Escape");
 			Assert.Contains("dialog: Do you finish a game?", game.Output());
 			game.Run("tap CloseDialog", "wait 0.1");
 			Assert.Null(Session.One<DialogManager>());
