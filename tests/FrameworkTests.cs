@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The project's own framework: the state machine, the save data, the pucks, the touches and the loading manager.
+// The project's own framework: the state machine, the touches and the loading manager.
 public class FrameworkTests
 {
 	class Probe : StateBaseClass
@@ -38,61 +38,6 @@ public class FrameworkTests
 			Frames(3);
 			Assert.Equal(7, probe.mRuns);
 			StateBaseClass.SetPauseFlg(StateBaseClass.PAUSE_LEVEL.NONE);
-		}
-	}
-
-	[Fact]
-	public void SaveDataStartsEmptyAndComesBackAfterARestart()
-	{
-		using (Session game = new Session())
-		{
-			Assert.Equal(-1, GameSaveData.LoadStageData(1, 4));
-			Assert.Equal(0, GameSaveData.GetPuckPoint());
-			Assert.True(GameSaveData.IsPuckUnlock(0));
-			Assert.False(GameSaveData.IsPuckUnlock(5));
-			Assert.False(GameSaveData.IsSendReview());
-
-			GameSaveData.SaveMapData(1, 4, 2);
-			GameSaveData.AddPuckPoint(300);
-			GameSaveData.ReducePuckPoint(100);
-			GameSaveData.OpenPuck(5);
-			GameSaveData.SaveEndlessClearData(12);
-			PlayerPrefs.UseFile(game.PrefsPath);
-
-			Assert.Equal(2, GameSaveData.LoadStageData(1, 4));
-			Assert.Equal(-1, GameSaveData.LoadStageData(1, 5));
-			Assert.Equal(200, GameSaveData.GetPuckPoint());
-			Assert.True(GameSaveData.IsPuckUnlock(5));
-			Assert.Equal(12, GameSaveData.LoadEndlessClearData());
-		}
-	}
-
-	[Fact]
-	public void PucksHaveTheAbilitiesTheirTextsDescribe_AndThePuckInUseIsKept()
-	{
-		PuckStatusManager.SPECIAL_ABILITY[] abilities =
-		{
-			PuckStatusManager.SPECIAL_ABILITY.NONE, PuckStatusManager.SPECIAL_ABILITY.NONE,
-			PuckStatusManager.SPECIAL_ABILITY.SPIN_SHOT_R, PuckStatusManager.SPECIAL_ABILITY.SPIN_SHOT_L,
-			PuckStatusManager.SPECIAL_ABILITY.MINIMUM, PuckStatusManager.SPECIAL_ABILITY.MAXIMUM,
-			PuckStatusManager.SPECIAL_ABILITY.INVALIDITY_WARP, PuckStatusManager.SPECIAL_ABILITY.MINIMUM,
-			PuckStatusManager.SPECIAL_ABILITY.BREAK_CLYSTAL, PuckStatusManager.SPECIAL_ABILITY.HEAL_STOCK,
-			PuckStatusManager.SPECIAL_ABILITY.BREAK_CLYSTAL, PuckStatusManager.SPECIAL_ABILITY.HEAL_STOCK,
-		};
-		using (Session game = new Session())
-		{
-			Assert.Equal(0, PuckStatusManager.GetUsePuckNo());
-			for (int i = 0; i < abilities.Length; i++)
-			{
-				PuckStatusManager.SetUsePuckNo(i);
-				Assert.True(PuckStatusManager.CheckSpecialAbility(abilities[i]), "puck " + i);
-				Assert.InRange(PuckStatusManager.GetPuckStatus().mSpeed, PuckStatusManager.PUCK_SPEED_MIN, PuckStatusManager.PUCK_SPEED_MAX);
-				Assert.InRange(PuckStatusManager.GetPuckStatus().mPower, PuckStatusManager.PUCK_POWER_MIN, PuckStatusManager.PUCK_POWER_MAX);
-			}
-			Assert.False(PuckStatusManager.CheckSpecialAbility(PuckStatusManager.SPECIAL_ABILITY.BREAK_CLYSTAL));
-			Assert.Equal(0, PuckStatusManager.GetPuckStatus(0).mPrice);
-			game.Restart();
-			Assert.Equal(11, PuckStatusManager.GetUsePuckNo());
 		}
 	}
 

@@ -1,12 +1,9 @@
 // Stand-in for 2D Toolkit (tk2d): sprites, sprite collections, text meshes and the tk2d camera.
-// Nothing is drawn; a sprite keeps its colour, scale, collection and sprite name, and its size comes from the collection.
+// Nothing is drawn; a sprite keeps its colour, scale, collection and sprite name; every sprite is blank art of 100 x 100.
 using UnityEngine;
 
 public class tk2dSpriteCollectionData : Object
 {
-	// Blank placeholder art: every sprite of the collection has this size.
-	public Vector2 spriteSize = new Vector2(100, 100);
-
 	public tk2dSpriteCollectionData(string name) { this.name = name; }
 }
 
@@ -21,8 +18,7 @@ public class tk2dSprite : MonoBehaviour
 
 	public Bounds GetBounds()
 	{
-		Vector2 size = Collection != null ? Collection.spriteSize : new Vector2(100, 100);
-		return new Bounds(transform.position, new Vector3(size.x * Mathf.Abs(scale.x), size.y * Mathf.Abs(scale.y), 0));
+		return new Bounds(transform.position, new Vector3(100 * Mathf.Abs(scale.x), 100 * Mathf.Abs(scale.y), 0));
 	}
 }
 

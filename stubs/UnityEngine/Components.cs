@@ -51,10 +51,9 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public readonly Vector3[] mPositions = new Vector3[2];
-		public Color mStartColor, mEndColor;
 
 		public void SetPosition(int index, Vector3 position) { mPositions[index] = position; }
-		public void SetColors(Color start, Color end) { mStartColor = start; mEndColor = end; }
+		public void SetColors(Color start, Color end) { }
 	}
 
 	public class Skybox : Behaviour { }
@@ -92,8 +91,6 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1;
 		public bool isPlaying { get; private set; }
-
-		public void Play() { PlayDelayed(0); }
 
 		public void PlayDelayed(float delay)
 		{
@@ -139,7 +136,7 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 	}
 
 	public class Collision
