@@ -104,10 +104,18 @@ public class Player
 	// Screen point of an object: a plain mapping, screen x/y are world x/y.
 	static Vector3 ScreenPoint(GameObject go) { return new Vector3(go.transform.position.x, go.transform.position.y, 0); }
 
+	// True when the point lies on the screen, edges included; else says the object is off it.
+	bool OnScreen(string name, Vector3 p)
+	{
+		if (p.x >= 0 && p.x <= Game.WIDTH && p.y >= 0 && p.y <= Game.HEIGHT) return true;
+		mOut.WriteLine(name + " is off the screen");
+		return false;
+	}
+
 	void Tap(string name, int n)
 	{
 		GameObject go = Need(name, n);
-		if (go == null) return;
+		if (go == null || !OnScreen(name, ScreenPoint(go))) return;
 		Vector3 p = ScreenPoint(go);
 		for (int i = 0; i < 3; i++) { EngineDriver.SetInput(p, true); Frame(); }
 		EngineDriver.SetInput(p, false);
@@ -117,7 +125,7 @@ public class Player
 	void Drag(string name, float dx, float dy)
 	{
 		GameObject go = Need(name);
-		if (go == null) return;
+		if (go == null || !OnScreen(name, ScreenPoint(go))) return;
 		Vector3 p = ScreenPoint(go);
 		const int STEPS = 12;
 		for (int i = 0; i <= STEPS; i++) { EngineDriver.SetInput(p + new Vector3(dx, dy, 0) * i / STEPS, true); Frame(); }

@@ -199,7 +199,7 @@ public class PartsTests
 			Assert.Equal(320, AreaX(), 1);
 
 			Transform stages = Session.One<Scene_StageSelect>().mStageButtonScroll[0].transform;
-			game.Run("drag StageButton1 0 200");
+			game.Run("drag StageButton1 0 100");
 			float released = stages.position.y;
 			game.Run("wait 0.05");
 			Assert.True(stages.position.y > released);

@@ -45,6 +45,12 @@ public class SelectTests
 			game.Run("drag AreaScroll -300 0", "wait 1.5");
 			Assert.Equal(-320, AreaX(), 1);
 			Assert.Equal(1, Main3DObjectManger.GetSelectAreaNo());
+
+			// A lock of another area's page lies off the screen: the stage chosen is played in area 1.
+			game.Run("tap ClickAreaButton 1", "wait 1.5", "tap ClickStageSelectButton 1", "wait 1", "tap ClickLockButton02", "wait 1.5",
+				"tap ClickPreviewYes", "wait 1.5", "tap ClickStartButton", "wait 6");
+			Assert.Equal(0, Main3DObjectManger.GetSelectAreaNo());
+			Assert.Contains("audio: play MAIN_00", game.Output());
 		}
 	}
 
