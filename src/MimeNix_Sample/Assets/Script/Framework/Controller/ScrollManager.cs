@@ -213,23 +213,20 @@ public class ScrollManager : StateBaseClass
 	//----------------------------------------
 	public	void	StateAutoScroll()
 	{
-		// 上方向にスクロールさせる
-		if((mScrollTypeVertical==SCROLL_TYPE.UP)||(mScrollTypeVertical==SCROLL_TYPE.DOWN))
-		{
-			mAutoScrollPos.x	= mScrollObj.transform.position.x;
-			mAutoScrollPos.z	= mScrollObj.transform.position.z;
-		}
-		// 左方向にスクロールさせる
-		if((mScrollTypeHorizon==SCROLL_TYPE.LEFT)||(mScrollTypeHorizon==SCROLL_TYPE.RIGHT))
+		// 上下方向にスクロールさせない
+		if(mScrollTypeVertical==SCROLL_TYPE.NONE)
 		{
 			mAutoScrollPos.y	= mScrollObj.transform.position.y;
-			mAutoScrollPos.z	= mScrollObj.transform.position.z;
 		}
-		// 遠方向にスクロールさせる
-		if((mScrollTypeDepth==SCROLL_TYPE.FAR)||(mScrollTypeDepth==SCROLL_TYPE.NEAR))
+		// 左右方向にスクロールさせない
+		if(mScrollTypeHorizon==SCROLL_TYPE.NONE)
 		{
 			mAutoScrollPos.x	= mScrollObj.transform.position.x;
-			mAutoScrollPos.y	= mScrollObj.transform.position.y;
+		}
+		// 遠近方向にスクロールさせない
+		if(mScrollTypeDepth==SCROLL_TYPE.NONE)
+		{
+			mAutoScrollPos.z	= mScrollObj.transform.position.z;
 		}
 
 		// 自動スクロール
