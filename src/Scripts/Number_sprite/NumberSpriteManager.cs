@@ -48,6 +48,7 @@ public class NumberSpriteManager : MonoBehaviour {
 		if( _num == "null" ){
 			_num = NUM;
 		}
+		mNumber = _num;
 
 		mCalcVector3 = transform.position;
 		if( mSprite == null ){
@@ -111,33 +112,33 @@ public class NumberSpriteManager : MonoBehaviour {
 
 	//横の長さを指定
 	public void SetWidthScale( float _scale ){
-		for( int i = 0 ; i < mSprite.Length ; i++ ){
+		for( int i = 0 ; i < mNumber.Length ; i++ ){
 			mCalcVector3 = mSprite[i].transform.position;
 			if( mAnchorType == ANCHOR_TYPE.LEFT ){
 				mCalcVector3.x -= i * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
 			}else if( mAnchorType == ANCHOR_TYPE.CENTER ){
 				//偶数の場合
-				if( mSprite.Length%2 == 0 ){
+				if( mNumber.Length%2 == 0 ){
 					//左半分の場合
-					if( i <= ( mSprite.Length/2 - 1 ) ){
-						mCalcVector3.x += ( mSprite.Length/2 - 1 - i + 0.5f) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
+					if( i <= ( mNumber.Length/2 - 1 ) ){
+						mCalcVector3.x += ( mNumber.Length/2 - 1 - i + 0.5f) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
 					}
 					//右半分の場合
 					else{
-						mCalcVector3.x -= ( i - mSprite.Length/2 + 0.5f) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
+						mCalcVector3.x -= ( i - mNumber.Length/2 + 0.5f) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
 					}
 				}else{
 					//左半分の場合
-					if( i < (mSprite.Length/2) ){
-						mCalcVector3.x += ( mSprite.Length/2 - i ) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
+					if( i < (mNumber.Length/2) ){
+						mCalcVector3.x += ( mNumber.Length/2 - i ) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
 					}
 					//右半分の場合
-					else if( i > (mSprite.Length/2) ){
-						mCalcVector3.x -= ( i - mSprite.Length/2 ) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
+					else if( i > (mNumber.Length/2) ){
+						mCalcVector3.x -= ( i - mNumber.Length/2 ) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
 					}
 				}
 			}else if( mAnchorType == ANCHOR_TYPE.RIGHT ){
-				mCalcVector3.x += ( mSprite.Length - 1 - i ) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
+				mCalcVector3.x += ( mNumber.Length - 1 - i ) * ( mSprite[i].Size.x - ( mSprite[i].Size.x *_scale ) );
 			}
 
 			mSprite[i].transform.position = mCalcVector3;
