@@ -85,6 +85,10 @@ public class PartsTests
 			NumberSpriteManager right = Number(NumberSpriteManager.ANCHOR_TYPE.RIGHT);
 			right.SetNumber("123");
 			Assert.Equal(new[] { 50f, 150f, 250f }, new[] { X(right, 0), X(right, 1), X(right, 2) });
+			right.SetNumber("1234");
+			right.SetNumber("12");
+			right.SetWidthScale(0.5f);
+			Assert.Equal(new[] { 200f, 250f }, new[] { X(right, 0), X(right, 1) });
 			NumberSpriteManager center = Number(NumberSpriteManager.ANCHOR_TYPE.CENTER);
 			center.SetNumber("123");
 			Assert.Equal(new[] { 200f, 300f, 400f }, new[] { X(center, 0), X(center, 1), X(center, 2) });
@@ -207,6 +211,11 @@ public class PartsTests
 			Assert.InRange(stages.position.y, released, 700);
 			game.Run("drag StageButton1 0 2000", "wait 3");
 			Assert.Equal(700, stages.position.y, 1);
+
+			// a scroll on two axes still snaps to its anchor
+			Session.One<Scene_StageSelect>().mScrollObject.mScrollTypeVertical = ScrollManager.SCROLL_TYPE.UP;
+			game.Run("drag AreaScroll -300 0", "wait 1.5");
+			Assert.Equal(-320, AreaX(), 1);
 		}
 	}
 
