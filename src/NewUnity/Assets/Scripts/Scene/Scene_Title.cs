@@ -56,7 +56,7 @@ public class Scene_Title : StateBaseClass
     public NumberSpriteManager mEndlessData;
     private bool mStartFlg;
 
-    private GameObject mGooglePlusButton;
+    public GameObject mGooglePlusButton;
 
     public tk2dButtonController mSoundButton;
 
