@@ -19,7 +19,7 @@ public class GuideEffect : MonoBehaviour
 	{
 	}
 	
-	void	OnCollisionEnter( Collision collider )
+	void	OnCollisionEnter( Collision _collision )
 	{
 		Debug.Log("Guide Effect > OnCollisionEnter");
 		if( !mHitFlg )

@@ -130,13 +130,13 @@ public class MainObjectTargetPuck : StateBaseClass
 		mVelocity = _velocity;
 	}
 
-	void OnCollisionEnter( Collision collider )
+	void OnCollisionEnter( Collision _collision )
 	{
-		if (collider.gameObject.tag == "Field")
+		if (_collision.gameObject.tag == "Field")
 		{
 			return;
 		}
-		if( collider.gameObject.tag == "GoalCheck" )
+		if( _collision.gameObject.tag == "GoalCheck" )
 		{
 			gameObject.collider.enabled = false;
 			gameObject.rigidbody.Sleep();
@@ -144,14 +144,14 @@ public class MainObjectTargetPuck : StateBaseClass
 		else if( !mCrashWaveEffect.isPlaying )
 		{
 			SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.PACK_CRASH, false, 0f, 1.0f);
-			mCrashWaveEffect.transform.position = collider.contacts[0].point;
+			mCrashWaveEffect.transform.position = _collision.contacts[0].point;
 			mCrashWaveEffect.Play();
 		}
 	}
 
-	void OnCollisionExit( Collision collider )
+	void OnCollisionExit( Collision _collision )
 	{
-		if (collider.gameObject.tag == "Field")
+		if (_collision.gameObject.tag == "Field")
 		{
 			return;
 		}

@@ -17,7 +17,7 @@ public class Scene_StageSelect : StateBaseClass
     private StageButton[] mStageButton;         //本体
     private float STAGE_BUTTON_LINE_SPACE = 165;//ボタンの列スペース
     private float STAGE_BUTTON_SPACE = 0.15f;   //ボタン同士の空白
-    private int STAGE_RANK_NUM = 3;             //横に何個並ぶか
+    private int STAGE_COLUMN_NUM = 3;             //横に何個並ぶか
 
     public GameObject mStageButtonGreenPref;    //ボタンのみどり枠
     private GameObject mStageButtonGreen;       //本体
@@ -77,11 +77,11 @@ public class Scene_StageSelect : StateBaseClass
         //生成されたボタンの位置を調整する
         for (i = 0; i < mStageButton.Length; i++)
         {
-            CalcManager.mCalcVector2.x = mStageButtonAnchor[i / Define.STAGE_NUM].transform.position.x - CalcManager.mCalcVector3.x * (STAGE_RANK_NUM - 1) * 0.5f;
+            CalcManager.mCalcVector2.x = mStageButtonAnchor[i / Define.STAGE_NUM].transform.position.x - CalcManager.mCalcVector3.x * (STAGE_COLUMN_NUM - 1) * 0.5f;
 
             mStageButton[i].transform.position =
-                new Vector3(CalcManager.mCalcVector2.x + CalcManager.mCalcVector3.x * (i % STAGE_RANK_NUM),
-                            mStageButtonAnchor[i / Define.STAGE_NUM].transform.position.y - STAGE_BUTTON_LINE_SPACE * ((i % Define.STAGE_NUM) / STAGE_RANK_NUM),
+                new Vector3(CalcManager.mCalcVector2.x + CalcManager.mCalcVector3.x * (i % STAGE_COLUMN_NUM),
+                            mStageButtonAnchor[i / Define.STAGE_NUM].transform.position.y - STAGE_BUTTON_LINE_SPACE * ((i % Define.STAGE_NUM) / STAGE_COLUMN_NUM),
                             mStageButton[i].transform.position.z);
 
         }
@@ -95,9 +95,9 @@ public class Scene_StageSelect : StateBaseClass
 
             mStageButtonGreen.transform.parent = mStageButtonAnchor[3].transform;
 
-            CalcManager.mCalcVector2.x = mStageButtonAnchor[3].transform.position.x - CalcManager.mCalcVector3.x * (STAGE_RANK_NUM - 1) * 0.5f;
-            mStageButtonGreen.transform.position = new Vector3(CalcManager.mCalcVector2.x + CalcManager.mCalcVector3.x * (i % STAGE_RANK_NUM),
-                                                               mStageButtonAnchor[3].transform.position.y - STAGE_BUTTON_LINE_SPACE * (i / STAGE_RANK_NUM),
+            CalcManager.mCalcVector2.x = mStageButtonAnchor[3].transform.position.x - CalcManager.mCalcVector3.x * (STAGE_COLUMN_NUM - 1) * 0.5f;
+            mStageButtonGreen.transform.position = new Vector3(CalcManager.mCalcVector2.x + CalcManager.mCalcVector3.x * (i % STAGE_COLUMN_NUM),
+                                                               mStageButtonAnchor[3].transform.position.y - STAGE_BUTTON_LINE_SPACE * (i / STAGE_COLUMN_NUM),
                                                                mStageButtonGreen.transform.position.z);
         }
 

@@ -404,8 +404,7 @@ public class Scene_Main : StateBaseClass
     private void ShowEndlessStageNum( bool _createEffect = true )
     {
         //色変更.
-        int ac = GetEndlessAreaNum();
-        switch( ac )
+        switch( GetEndlessAreaNum() )
         {
             case 0: mEndlessStageNum.SetFont( NumberSpriteManager.FONT_TYPE.TYPE_BLUE ); break;
             case 1: mEndlessStageNum.SetFont( NumberSpriteManager.FONT_TYPE.TYPE_RED ); break;
@@ -421,8 +420,7 @@ public class Scene_Main : StateBaseClass
     private void ShowEndlessStageMaxNum( bool _createEffect = true, bool _overFlg = true )
     {
         //色変更.
-        int ac = GetEndlessAreaNum();
-        switch( ac )
+        switch( GetEndlessAreaNum() )
         {
             case 0: mEndlessStageMaxNum.SetFont( NumberSpriteManager.FONT_TYPE.TYPE_BLUE ); break;
             case 1: mEndlessStageMaxNum.SetFont( NumberSpriteManager.FONT_TYPE.TYPE_RED ); break;
