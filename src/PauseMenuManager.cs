@@ -115,17 +115,17 @@ public class PauseMenuManager : StateBaseClass {
 		} else {
 			mSoundButton.TextureName = "btn_sound_on";
             if( Scene_Main.mEndlessFlg ) {
-                SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.ENDLESS, true, 0, 0.5f );
+                SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.ENDLESS, true, 0, Define.BGM_VOLUME );
             } else {
                 switch( Main3DObjectManger.GetSelectAreaNo() ) {
                     case 0:
-                        SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.MAIN_00, true, 0, 0.5f );
+                        SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.MAIN_00, true, 0, Define.BGM_VOLUME );
                         break;
                     case 1:
-                        SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.MAIN_01, true, 0, 0.5f );
+                        SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.MAIN_01, true, 0, Define.BGM_VOLUME );
                         break;
                     case 2:
-                        SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.MAIN_02, true, 0, 0.5f );
+                        SingletonCustom<AudioManager>.Instance.BgmPlay( AudioManager.BGM_INDEX.MAIN_02, true, 0, Define.BGM_VOLUME );
                         break;
                 }
             }

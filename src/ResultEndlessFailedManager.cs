@@ -199,7 +199,7 @@ public class ResultEndlessFailedManager : StateBaseClass
 		public void ClickRecoedButton()
 		{
 			if (SingletonCustom<SceneManager>.Instance.GetFadeFlg()) return;
-			GoogleManager.instance.ShowLeaderBoard(0);
+			GoogleManager.instance.ShowLeaderBoard(GameSaveData.ENDLESS_DATA_LEADER_BOARD_NO);
 			SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK);
 		}
 

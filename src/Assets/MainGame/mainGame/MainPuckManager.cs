@@ -511,7 +511,7 @@ public class MainPuckManager : SingletonCustom<MainPuckManager>
 
 		//タッチ開始地点から現在タッチしている場所へのベクトルを計算して、矢印の返還に使う。
 		CalcManager.mCalcVector3.y = Mathf.Atan2(SingletonCustom<TouchManager>.Instance.GetTouchPnt(TouchManager.TOUCH_TYPE.MOVE).y - SingletonCustom<TouchManager>.Instance.GetTouchPnt(TouchManager.TOUCH_TYPE.DOWN).y, SingletonCustom<TouchManager>.Instance.GetTouchPnt(TouchManager.TOUCH_TYPE.MOVE).x - SingletonCustom<TouchManager>.Instance.GetTouchPnt(TouchManager.TOUCH_TYPE.DOWN).x);
-		mPuckArrow.transform.rotation =  Quaternion.Euler(0.0f , 0.0f , 57.29578f * CalcManager.mCalcVector3.y + 90 );
+		mPuckArrow.transform.rotation =  Quaternion.Euler(0.0f , 0.0f , Mathf.Rad2Deg * CalcManager.mCalcVector3.y + 90 );
 		
 		CalcManager.mCalcVector3.x = Mathf.Cos(CalcManager.mCalcVector3.y);
 		CalcManager.mCalcVector3.z = Mathf.Sin(CalcManager.mCalcVector3.y);
@@ -591,7 +591,7 @@ public class MainPuckManager : SingletonCustom<MainPuckManager>
 			mPuckArrow.ScaleY = mPuckArrowDefScale.y + ((CalcManager.Length(CalcManager.mVector3Zero, _dir) > mPuckSpeed) ? mPuckSpeed : CalcManager.Length(CalcManager.mVector3Zero, _dir))/mPuckSpeed *1.5f;
 			mPuckArrow.ScaleX = mPuckArrowDefScale.x;
 			CalcManager.mCalcVector3.y = Mathf.Atan2(_dir.y, _dir.x);
-			mPuckArrow.transform.rotation =  Quaternion.Euler(0.0f , 0.0f , 57.29578f * CalcManager.mCalcVector3.y + 90 );
+			mPuckArrow.transform.rotation =  Quaternion.Euler(0.0f , 0.0f , Mathf.Rad2Deg * CalcManager.mCalcVector3.y + 90 );
 		}
 	}
 	

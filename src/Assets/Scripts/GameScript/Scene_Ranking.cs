@@ -18,12 +18,12 @@ public class Scene_Ranking : StateBaseClass {
 
 	public void ClickEndlessRankingButton() {
 		if(SceneManager.Instance.GetFadeFlg())return;
-		GoogleManager.instance.ShowLeaderBoard(0);
+		GoogleManager.instance.ShowLeaderBoard(GameSaveData.ENDLESS_DATA_LEADER_BOARD_NO);
 		AudioManager.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK);
 	}
 	public void ClickEndlessRankingButton2() {
 		if(SceneManager.Instance.GetFadeFlg())return;
-		GoogleManager.instance.ShowLeaderBoard(0);
+		GoogleManager.instance.ShowLeaderBoard(GameSaveData.ENDLESS_DATA_LEADER_BOARD_NO);
 		AudioManager.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK);
 	}
 

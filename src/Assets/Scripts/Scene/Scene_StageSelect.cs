@@ -118,7 +118,7 @@ public class Scene_StageSelect : StateBaseClass
     override public void Resume()
     {
 		SingletonCustom<AudioManager>.Instance.BgmStop(AudioManager.BGM_INDEX.MAX_NUM);
-        SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.STASELE, true, 0f, 0.5f);
+        SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.STASELE, true, 0f, Define.BGM_VOLUME);
 
         int num = 0;
         int i;

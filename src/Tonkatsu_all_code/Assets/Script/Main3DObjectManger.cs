@@ -180,7 +180,7 @@ public class Main3DObjectManger : MonoBehaviour
 	//エンドレスステージ倉庫生成
 	public void CreateObjectEndlessStage()
 	{
-		mStageManager.CreateEndlessStage( (GameSaveData.LoadEndlessNowData() / 5) % 3, GameSaveData.LoadEndlessNowData() );
+		mStageManager.CreateEndlessStage( (GameSaveData.LoadEndlessNowData() / 5) % Define.AREA_NUM, GameSaveData.LoadEndlessNowData() );
 	}
 
 	//基準となるフィールドのZ軸を返す

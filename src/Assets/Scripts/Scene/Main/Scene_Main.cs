@@ -85,16 +85,16 @@ public class Scene_Main : StateBaseClass
         //ステージに合わせたBGMを再生
         if (mEndlessFlg)
         {
-            SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.ENDLESS, true, 0.0f, 0.5f);
+            SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.ENDLESS, true, 0.0f, Define.BGM_VOLUME);
         }
         else
         {
             //ステージに合わせてBGM変更.
             switch (Main3DObjectManger.GetSelectAreaNo())
             {
-                case 0: SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.MAIN_00, true, 0.0f, 0.5f); break;
-                case 1: SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.MAIN_01, true, 0.0f, 0.5f); break;
-                case 2: SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.MAIN_02, true, 0.0f, 0.5f); break;
+                case 0: SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.MAIN_00, true, 0.0f, Define.BGM_VOLUME); break;
+                case 1: SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.MAIN_01, true, 0.0f, Define.BGM_VOLUME); break;
+                case 2: SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.MAIN_02, true, 0.0f, Define.BGM_VOLUME); break;
             }
         }
 

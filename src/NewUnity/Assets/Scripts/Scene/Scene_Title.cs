@@ -94,7 +94,7 @@ public class Scene_Title : StateBaseClass
         {
             mSoundButton.TextureName = "btn_sound_on";
             SingletonCustom<AudioManager>.Instance.BgmStop(AudioManager.BGM_INDEX.MAX_NUM);
-            SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.TITLE, true, 0.0f, 0.5f);
+            SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.TITLE, true, 0.0f, Define.BGM_VOLUME);
         }
 
         TitleLogoAnimationReset();
@@ -307,7 +307,7 @@ public class Scene_Title : StateBaseClass
         else
         {
             mSoundButton.TextureName = "btn_sound_on";
-            SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.TITLE, true, 0f, 0.5f);
+            SingletonCustom<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.TITLE, true, 0f, Define.BGM_VOLUME);
         }
         SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK, false, 0.0f, 1.0f);
     }
@@ -351,7 +351,7 @@ public class Scene_Title : StateBaseClass
     public void ClickRankingButton()
     {
         if (SingletonCustom<SceneManager>.Instance.GetFadeFlg()) return;
-        GoogleManager.instance.ShowLeaderBoard(0);
+        GoogleManager.instance.ShowLeaderBoard(GameSaveData.ENDLESS_DATA_LEADER_BOARD_NO);
         SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK, false, 0.0f, 1.0f);
     }
 
