@@ -35,4 +35,4 @@ public class MainObjectTunnelCheck : MonoBehaviour
     {
         mCheckFlg = false;
     }
-};
+}

@@ -60,8 +60,8 @@ public class GlobalCameraManager : SingletonCustom<GlobalCameraManager>
 		mGlobalRect	= new Rect(0.0f, 0.0f, 1.0f, 1.0f);
 
 		float	m_kasanari = 1;
-		float ratio_w = (float)mScreenWidth / STANDARD_RESOLUTION.x;
-		float ratio_h = (float)mScreenHeight / STANDARD_RESOLUTION.y;
+		float ratio_w = mScreenWidth / STANDARD_RESOLUTION.x;
+		float ratio_h = mScreenHeight / STANDARD_RESOLUTION.y;
 		float ratio   = ratio_w <= ratio_h ? ratio_w : ratio_h;
 		float adjust_w = STANDARD_RESOLUTION.x * ratio;
 		float adjust_h = STANDARD_RESOLUTION.y * ratio;
