@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J17–J19: endless mode.
+// Endless mode.
 public class EndlessTests
 {
 	static string Number(NumberSpriteManager number)
@@ -22,7 +22,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void J17_TheFirstEndlessStageWaitsForItsHelp_ShowsItsNumberAndRecord_AndIsBuiltWithSideObjects()
+	public void TheFirstEndlessStageWaitsForItsHelp_ShowsItsNumberAndRecord_AndIsBuiltWithSideObjects()
 	{
 		using (Session game = new Session())
 		{
@@ -45,7 +45,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void J17_ObjectCountAndKindsGrowWithTheStage_OneGearJumpTunnelAndWarpAtMost_TheyMoveFromStage46()
+	public void ObjectCountAndKindsGrowWithTheStage_OneGearJumpTunnelAndWarpAtMost_TheyMoveFromStage46()
 	{
 		using (Session game = new Session())
 		{
@@ -81,7 +81,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void J18_AClearRemovesTheStageAndBuildsTheNext_EveryFifthStageReloadsInTheNextAreasColours()
+	public void AClearRemovesTheStageAndBuildsTheNext_EveryFifthStageReloadsInTheNextAreasColours()
 	{
 		using (Session game = new Session())
 		{
@@ -114,7 +114,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void J19_AFailedRunSavesANewRecordSubmitsItPaysTenSpAStage_RetryTitleRecordAndThePauseMenu()
+	public void AFailedRunSavesANewRecordSubmitsItPaysTenSpAStage_RetryTitleRecordAndThePauseMenu()
 	{
 		using (Session game = new Session())
 		{
@@ -154,7 +154,7 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void J19_TheEndlessClearResultShowsItsStageNumber_TitleAndNextWork()
+	public void TheEndlessClearResultShowsItsStageNumber_TitleAndNextWork()
 	{
 		using (Session game = new Session())
 		{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J12–J16, J20, J21: a stage played through.
+// A stage played through.
 public class GameTests
 {
 	static T One<T>(string name = null) where T : Component
@@ -29,7 +29,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12_TheStageIsBuiltFromItsDataWithTheAreasStockPlusThePucks()
+	public void TheStageIsBuiltFromItsDataWithTheAreasStockPlusThePucks()
 	{
 		using (Session game = new Session())
 		{
@@ -54,7 +54,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J13_AFlickShootsOppositeToTheDragCappedByThePucksSpeed_AShortDragCancels()
+	public void AFlickShootsOppositeToTheDragCappedByThePucksSpeed_AShortDragCancels()
 	{
 		using (Session game = new Session())
 		{
@@ -85,7 +85,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J14_ATargetInTheGoalCutsInAndClears_APuckAtRestDiesAndTheNextAppears()
+	public void ATargetInTheGoalCutsInAndClears_APuckAtRestDiesAndTheNextAppears()
 	{
 		using (Session game = new Session())
 		{
@@ -104,7 +104,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J14_NoStockLeftOrALostTargetFails()
+	public void NoStockLeftOrALostTargetFails()
 	{
 		using (Session game = new Session())
 		{
@@ -123,7 +123,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_StarsAreTheStockLeftSavedWhenBetter_FirstClearPays10Sp_NextRetryAndStageSelect()
+	public void StarsAreTheStockLeftSavedWhenBetter_FirstClearPays10Sp_NextRetryAndStageSelect()
 	{
 		using (Session game = new Session())
 		{
@@ -156,7 +156,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_TheLastStageGoesToTheNextAreaWhenItsStarsAllowElseToStageSelect_AndTheReviewDialog()
+	public void TheLastStageGoesToTheNextAreaWhenItsStarsAllowElseToStageSelect_AndTheReviewDialog()
 	{
 		using (Session game = new Session())
 		{
@@ -187,7 +187,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J16_PauseStopsTheGame_ResumeRetryHelpSoundStageSelectAndTitle_FailedResultButtons()
+	public void PauseStopsTheGame_ResumeRetryHelpSoundStageSelectAndTitle_FailedResultButtons()
 	{
 		using (Session game = new Session())
 		{
@@ -231,7 +231,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J20_ObjectsAppearInTheirAreasMaterial_MovingOnesMove_BumperThrowsBack_CrystalsBreakOnTheSecondTouch()
+	public void ObjectsAppearInTheirAreasMaterial_MovingOnesMove_BumperThrowsBack_CrystalsBreakOnTheSecondTouch()
 	{
 		using (Session game = new Session())
 		{
@@ -269,7 +269,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J20_WarpZonesSendThePuckToTheirPair_TheTunnelStraightensAndShrinksIt()
+	public void WarpZonesSendThePuckToTheirPair_TheTunnelStraightensAndShrinksIt()
 	{
 		using (Session game = new Session())
 		{
@@ -289,7 +289,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J21_SpinShotsTurnThePuckWithTheirTornado_SmallAndBigPucks()
+	public void SpinShotsTurnThePuckWithTheirTornado_SmallAndBigPucks()
 	{
 		using (Session game = new Session())
 		{
@@ -320,7 +320,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J21_WarpImmunity_CrystalBreakerBreaksAtOnce_HealStockGivesAStockBackInTheGoal()
+	public void WarpImmunity_CrystalBreakerBreaksAtOnce_HealStockGivesAStockBackInTheGoal()
 	{
 		using (Session game = new Session())
 		{

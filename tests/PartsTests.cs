@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J22–J25: the parts that other code calls.
+// The parts that other code calls.
 public class PartsTests
 {
 	static void Set(object target, string field, object value)
@@ -21,7 +21,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J22_EncDecRoundTripsWithItsPasswordOnly_SerializableLoadsWhatItSaved()
+	public void EncDecRoundTripsWithItsPasswordOnly_SerializableLoadsWhatItSaved()
 	{
 		string secret = EncDec.EncryptString("SP=1200", "puck");
 		Assert.NotEqual("SP=1200", secret);
@@ -58,7 +58,7 @@ public class PartsTests
 	static float X(NumberSpriteManager number, int i) { return number.GetTransform(i).position.x; }
 
 	[Fact]
-	public void J23_NumbersBecomeDigitSpritesByTheirAnchor_ReusedAndGrown_FontAlphaWidthCentre()
+	public void NumbersBecomeDigitSpritesByTheirAnchor_ReusedAndGrown_FontAlphaWidthCentre()
 	{
 		using (new Session())
 		{
@@ -98,7 +98,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J23_ToastsFadeInStayAndFadeOutOneAfterAnother()
+	public void ToastsFadeInStayAndFadeOutOneAfterAnother()
 	{
 		using (Session game = new Session())
 		{
@@ -119,7 +119,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J23_DialogsShowTextAndButtonsThatSendTheirMessages_ThreeShrink_NullCloses_Guard()
+	public void DialogsShowTextAndButtonsThatSendTheirMessages_ThreeShrink_NullCloses_Guard()
 	{
 		using (Session game = new Session())
 		{
@@ -154,7 +154,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J24_TheJoyStickMovesWithinItsSizeGivesLengthAndDirectionAndReturnsOnRelease()
+	public void TheJoyStickMovesWithinItsSizeGivesLengthAndDirectionAndReturnsOnRelease()
 	{
 		using (Session game = new Session())
 		{
@@ -191,7 +191,7 @@ public class PartsTests
 	static float AreaX() { return Session.One<Scene_StageSelect>().mScrollObject.transform.position.x; }
 
 	[Fact]
-	public void J24_ScrollsFollowTheDragWithInertiaWithinTheirLimits_AndSnapToAnAnchor()
+	public void ScrollsFollowTheDragWithInertiaWithinTheirLimits_AndSnapToAnAnchor()
 	{
 		using (Session game = new Session())
 		{
@@ -220,7 +220,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J24_TheTermsAreCreatedAsTheyScrollIntoViewFadeAtTheEdgeAndClose()
+	public void TheTermsAreCreatedAsTheyScrollIntoViewFadeAtTheEdgeAndClose()
 	{
 		using (Session game = new Session())
 		{
@@ -242,7 +242,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J25_TheCameraLetterboxesTheBaseOnceAndTellsTheWindowSize_LoadingLoadsSceneMain()
+	public void TheCameraLetterboxesTheBaseOnceAndTellsTheWindowSize_LoadingLoadsSceneMain()
 	{
 		using (Session game = new Session())
 		{
@@ -282,7 +282,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void J25_FireworksGuideNumberExpandAndMaterialDepthEffectsRun()
+	public void FireworksGuideNumberExpandAndMaterialDepthEffectsRun()
 	{
 		using (Session game = new Session())
 		{

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J7–J11: stage select and puck select.
+// Stage select and puck select.
 public class SelectTests
 {
 	static int ActiveStars(StageButton button)
@@ -15,7 +15,7 @@ public class SelectTests
 	static float AreaX() { return Session.One<Scene_StageSelect>().mScrollObject.transform.position.x; }
 
 	[Fact]
-	public void J7_StageButtonsShowStarsAndLocks_AreasScrollByButtonsArrowsLocksAndDrags()
+	public void StageButtonsShowStarsAndLocks_AreasScrollByButtonsArrowsLocksAndDrags()
 	{
 		using (Session game = new Session())
 		{
@@ -55,7 +55,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J7_TheNextAreaOpensAtSixtyStarsInTheAreaBefore()
+	public void TheNextAreaOpensAtSixtyStarsInTheAreaBefore()
 	{
 		using (Session game = new Session())
 		{
@@ -76,7 +76,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J8_ATapOnAStageOpensItsPreview_NoClosesYesGoesToPuckSelect_ADragIsNoTap()
+	public void ATapOnAStageOpensItsPreview_NoClosesYesGoesToPuckSelect_ADragIsNoTap()
 	{
 		using (Session game = new Session())
 		{
@@ -109,7 +109,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J9_AnOwnedPuckIsUsed_FramesBarsAndPriceFollow_ThePuckTurnsByItselfAndByDragging()
+	public void AnOwnedPuckIsUsed_FramesBarsAndPriceFollow_ThePuckTurnsByItselfAndByDragging()
 	{
 		using (Session game = new Session())
 		{
@@ -141,7 +141,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J10_ALockedPuckShowsFirstThenAsksToBuy_WithoutEnoughSpItSaysSo_WithEnoughItIsBoughtAndUsed()
+	public void ALockedPuckShowsFirstThenAsksToBuy_WithoutEnoughSpItSaysSo_WithEnoughItIsBoughtAndUsed()
 	{
 		using (Session game = new Session())
 		{
@@ -169,7 +169,7 @@ public class SelectTests
 	}
 
 	[Fact]
-	public void J11_AbilityTextShowsAndHides_StartShopReturnAndTheSpKey()
+	public void AbilityTextShowsAndHides_StartShopReturnAndTheSpKey()
 	{
 		using (Session game = new Session())
 		{

@@ -2,11 +2,11 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J1–J6: the start and the title screen.
+// The start and the title screen.
 public class TitleTests
 {
 	[Fact]
-	public void J1_TheTitleFadesInPlaysItsBgmAnimatesAndAsksGooglePlayToConnectOnTheFirstStartOnly()
+	public void TheTitleFadesInPlaysItsBgmAnimatesAndAsksGooglePlayToConnectOnTheFirstStartOnly()
 	{
 		using (Session game = new Session())
 		{
@@ -32,7 +32,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J2_StartGoesToStageSelect_EndlessGoesToPuckSelectInEndlessMode()
+	public void StartGoesToStageSelect_EndlessGoesToPuckSelectInEndlessMode()
 	{
 		using (Session game = new Session())
 		{
@@ -47,7 +47,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J3_TheSoundButtonFlipsTheSoundAndTheSettingIsKeptAfterARestart()
+	public void TheSoundButtonFlipsTheSoundAndTheSettingIsKeptAfterARestart()
 	{
 		using (Session game = new Session())
 		{
@@ -81,7 +81,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J4_HelpShowsItsPagesInTheSystemLanguage_NextPageAndClose()
+	public void HelpShowsItsPagesInTheSystemLanguage_NextPageAndClose()
 	{
 		using (Session game = new Session())
 		{
@@ -103,7 +103,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J5_ShareGooglePlusRankingAndDebugButtons_AndTheRankingScenesButtons()
+	public void ShareGooglePlusRankingAndDebugButtons_AndTheRankingScenesButtons()
 	{
 		using (Session game = new Session())
 		{
@@ -131,7 +131,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J6_EscapeOutsideTheGameAsksToFinish_NoClosesYesQuits()
+	public void EscapeOutsideTheGameAsksToFinish_NoClosesYesQuits()
 	{
 		using (Session game = new Session())
 		{
