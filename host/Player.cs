@@ -1,4 +1,4 @@
-// The start's commands: runs frames and plays taps, drags, keys and the physics engine's part (HOST.md).
+// The start's commands: runs frames and plays taps, drags, keys and the physics engine's part.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

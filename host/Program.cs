@@ -1,4 +1,4 @@
-// The start: builds the game and plays the commands read from standard input (HOST.md) until they end
+// The start: builds the game and plays the commands read from standard input until they end
 // or the game quits.
 using System;
 using UnityEngine;
