@@ -17,7 +17,7 @@ public class Scene_StageSelect : StateBaseClass
     private StageButton[] mStageButton;         //本体
     private float STAGE_BUTTON_LINE_SPACE = 165;//ボタンの列スペース
     private float STAGE_BUTTON_SPACE = 0.15f;   //ボタン同士の空白
-    private int STAGE_COLUMN_NUM = 3;             //横に何個並ぶか
+    private int STAGE_COLUMN_NUM = 3;           //横に何個並ぶか
 
     public GameObject mStageButtonGreenPref;    //ボタンのみどり枠
     private GameObject mStageButtonGreen;       //本体
