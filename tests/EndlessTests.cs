@@ -110,6 +110,11 @@ public class EndlessTests
 			Assert.Equal("btn_pause_02", main.mPauseBtn.TextureName);
 			Assert.Equal("6", Number(main.mEndlessStageNum));
 			Assert.NotNull(Session.One<MainObjectTargetPuck>());
+			game.Output();
+			game.Run("drag MyPuck 0 -150", "goal 1", "wait 2");
+			output = game.Output();
+			Assert.Contains("audio: play AREA02_DELETE", output);
+			Assert.DoesNotContain("AREA01_DELETE", output);
 		}
 	}
 

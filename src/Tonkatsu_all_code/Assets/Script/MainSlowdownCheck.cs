@@ -26,7 +26,7 @@ public class MainSlowdownCheck : MonoBehaviour
 					{
 						mStrikeEffect[ Main3DObjectManger.GetSelectAreaNo() ].Play();
 					}
-					switch( Main3DObjectManger.GetSelectAreaNo() ) {
+					switch( Scene_Main.mEndlessFlg ? Scene_Main.GetEndlessAreaNum() : Main3DObjectManger.GetSelectAreaNo() ) {
 						case 0 :
 					default :
 						SingletonCustom<AudioManager>.Instance.SePlay( AudioManager.SE_INDEX.AREA01_DELETE );
