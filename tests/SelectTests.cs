@@ -174,12 +174,16 @@ public class SelectTests
 		using (Session game = new Session())
 		{
 			game.Language("en_US.UTF-8");
-			game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickPuckFrame 3", "tap ClickAbilityButton", "wait 0.5");
+			game.Run("wait 1", "tap ClickEndlessButton", "wait 1.5", "tap ClickPuckFrame 3", "tap ClickAbilityButton", "wait 0.1");
 			AbilityExplanationManager ability = Session.One<Scene_PuckSelect>().mAbilityExplanation;
+			Assert.Equal(1, ability.transform.localScale.z);
+			game.Run("wait 0.4");
 			Assert.True(ability.IsShow());
 			Assert.Equal(Vector3.one, ability.mExplanationText.transform.lossyScale);
 			Assert.StartsWith("Reft spins", ability.mExplanationText.text);
-			game.Run("tap ClickAbilityButton", "wait 0.5");
+			game.Run("tap ClickAbilityButton", "wait 0.1");
+			Assert.Equal(1, ability.transform.localScale.z);
+			game.Run("wait 0.4");
 			Assert.False(ability.IsShow());
 			Assert.Equal(0, ability.transform.localScale.x);
 			game.Language("ja_JP.UTF-8");

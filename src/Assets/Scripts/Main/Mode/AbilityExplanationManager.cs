@@ -86,6 +86,7 @@ public class AbilityExplanationManager : StateBaseClass
     {
         CalcManager.mCalcVector3.x = mStateTime / EXPAND_TIME;
         CalcManager.mCalcVector3.y = mStateTime / EXPAND_TIME;
+        CalcManager.mCalcVector3.z = 1.0f;
         if( mStateTime >= EXPAND_TIME )
         {
             CalcManager.mCalcVector3.x = 1.0f;
@@ -101,6 +102,7 @@ public class AbilityExplanationManager : StateBaseClass
     {
         CalcManager.mCalcVector3.x = 1.0f - mStateTime / EXPAND_TIME;
         CalcManager.mCalcVector3.y = 1.0f - mStateTime / EXPAND_TIME;
+        CalcManager.mCalcVector3.z = 1.0f;
         if( mStateTime >= EXPAND_TIME )
         {
             CalcManager.mCalcVector3.x = 0.0f;
