@@ -81,6 +81,8 @@ public class PartsTests
 			left.SetWidthScale(0.5f);
 			Assert.Equal(new[] { 350f, 400f }, new[] { X(left, 0), X(left, 1) });
 			Assert.Equal(0.5f, left.GetTransform(1).GetComponent<tk2dSprite>().scale.x);
+			left.SetNumber("12");
+			Assert.Equal(Vector3.one, left.GetTransform(1).GetComponent<tk2dSprite>().scale);
 
 			NumberSpriteManager right = Number(NumberSpriteManager.ANCHOR_TYPE.RIGHT);
 			right.SetNumber("123");

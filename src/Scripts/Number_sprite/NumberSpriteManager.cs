@@ -67,7 +67,7 @@ public class NumberSpriteManager : MonoBehaviour {
 			for( int i = 0 ; i < mSprite.Length; i++ ){
 				if( mSprite[i] != null ){
 					mSprite[i].gameObject.SetActive( false );
-					mSprite[i].Scale /= mSprite[i].Scale.x;
+					mSprite[i].Scale = mSpritePref.Scale;
 				}
 			}
 		}
