@@ -315,6 +315,7 @@ public class MainStageManager : MonoBehaviour {
 		mCreateJumpFLg = false;
 		mCreateTunnelFLg = false;
 		mCreateWarpFLg = false;
+		mDebug = 20000;
 
 		for(int i = 0 ; i < mEndlessStageCreateFlg.Length ; i++){
 			mEndlessStageCreateFlg[i] = false;
@@ -384,6 +385,7 @@ public class MainStageManager : MonoBehaviour {
 
 		//オブジェクト生成
 		mCreateObj = CreateObject(MainStageData.OBJECT_TYPE.BUMPER , CalcManager.mCalcVector3 , _areaNo);
+		mCreateType = 4;	//バンパー1
 
 		//オブジェ移動
 		if(_stageNo >= OBJ_MOVE_BORDER){
